@@ -181,6 +181,7 @@ public class InGameUIHandler : MonoBehaviour
     void Start()
     {
         prelvlfail = false;
+        coiningame.collectedcoinnum = 0;
         SetUnlockButtonVisibility();
         SetSocialButtonVisibility();
         ControlsSet();
@@ -782,8 +783,8 @@ public class InGameUIHandler : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f);
 
-        // airtimeRewards is assigned only in ShowLFPage, so here it counts to its last value,
-        // which starts at 0.
+        // 50 coins per second of airtime, rounded up, as on the failed page. Shown, not credited.
+        airtimeRewards = Mathf.CeilToInt(i_AirtimeVal * 50);
         iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", airtimeRewards, "time", 1.5f, "easetype", iTween.EaseType.linear, "onupdate", "ChangeAirTimeRewards", "onupdatetarget", this.gameObject));
         iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", levelRewards, "time", 1.5f, "easetype", iTween.EaseType.linear, "onupdate", "ChangeLevelRewards", "onupdatetarget", this.gameObject));
         iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", destructionRewards, "time", 1.5f, "easetype", iTween.EaseType.linear, "onupdate", "ChangeDestructionRewards", "onupdatetarget", this.gameObject));

@@ -153,7 +153,6 @@ public class UpgradeManager : MonoBehaviour {
                 mg_btnbclas.gameObject.SetActive(false);
                 mg_btnaclas.gameObject.SetActive(false);
                 mg_btnsclas.gameObject.SetActive(false);
-                upgrade = false;
                 break;                
 
         }
@@ -506,8 +505,10 @@ public class UpgradeManager : MonoBehaviour {
         Set_Details();
     }
     public void Call_UnlockAllVehiclesPage( bool _status) {
+        mg_UAVehicles.SetActive(_status);
     }
 
     public void Call_UnlockAllLevelsPage(bool _status) {
+        mg_UALevels.SetActive(_status);
     }
 }

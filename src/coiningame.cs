@@ -25,8 +25,8 @@ public class coiningame : MonoBehaviour {
 			SoundsHandler.Instance.OnPlayEffect (eEffectSoundSource.ArrowHit);
 			iTween.ScaleTo (coineffect, iTween.Hash("scale",Vector3.one*1.1f,"time",0.25f,"easetype", iTween.EaseType.linear, "looptype",iTween.LoopType.pingPong));
 			collectedcoinnum++;
-			// The total of 3 is fixed here. The count is static, so it is shared by every coin and
-			// never reset in this class.
+			// The total of 3 is fixed here. The count is static, so it is shared by every coin;
+			// InGameUIHandler.Start sets it back to 0 when a level starts.
 			InGameUIHandler.Instance.collecedcoinstext.text = collectedcoinnum + "/".ToString()  + "3";
 			
 			print ("coin hit   :  " + collectedcoinnum);

@@ -37,6 +37,7 @@ public class savepointrig : MonoBehaviour {
 		if (Coll.tag =="Player")
 		{
 			print ("yes");
+			SavePointHandler._instance.LastSavePointTransform = transform;
 			EnableRagdoll ();
 		}
 		
