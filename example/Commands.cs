@@ -14,7 +14,7 @@ public static class Commands
     // What a level's own scripts and the in-game panels call on the scene's handler.
     static string[] sCalls = { "Showprlfpage", "ShowLCPage", "watchandcontinue", "EnableAirTime", "UpdateAirTime", "DisableAirTime",
         "UpdateDamageVal", "UpdateProgressBarOfGas", "DisableInGameUI", "Close_HelpObj", "Close_TaskObj", "FadeIn", "FadeOut", "ChangeSoundState" };
-    static Dictionary<Text, string> sLabels = new Dictionary<Text, string>();
+    static Dictionary<Object, string> sScreen = new Dictionary<Object, string>();
 
     /// <summary>Plays one command line, runs the frame it falls in, and prints the state.</summary>
     public static void Run(string line)
@@ -46,14 +46,31 @@ public static class Commands
         Report();
     }
 
+    /// <summary>Prints the state, then what changed on screen since the last report: each label's text, each
+    /// object shown or hidden (a button with its lock), each image, the camera and the chosen car.</summary>
     public static void Report()
     {
         System.Console.WriteLine("[" + EngineHost.scene + "] state " + StaticVariables.mGameState + ", coins " + StaticVariables.iTotalCoins
             + ", levels unlocked " + StaticVariables.iUnlockLevels + ", vehicles unlocked " + StaticVariables.strUnlockedVehicles.Count(c => c == '1'));
-        Dictionary<Text, string> shown = sLabels;
-        sLabels = Object.FindObjectsOfType<Text>(true).ToDictionary(label => label, label => label.text);
-        foreach (Text label in sLabels.Keys.Where(label => label.text != (shown.TryGetValue(label, out string was) ? was : "")))
-            System.Console.WriteLine("  " + label.name + ": " + label.text);
+        Dictionary<Object, string> shown = sScreen;
+        sScreen = Object.FindObjectsOfType<Transform>(true).ToDictionary(t => (Object)t.gameObject, t => !t.gameObject.activeInHierarchy ? "hidden"
+            : t.GetComponent<Button>() is Button b ? (b.interactable ? "shown, unlocked" : "shown, locked") : "shown");
+        foreach (Component c in Object.FindObjectsOfType<Component>(true).Where(c => c is Text || c is Image || c is CameraSmoothFollow))
+            sScreen[c] = c is Text label ? label.text : c is Image i
+                ? string.Format(CultureInfo.InvariantCulture, "fill {0:0.##}, sprite {1}, alpha {2:0.##}", i.fillAmount, i.sprite ? i.sprite.name : "none", i.color.a)
+                : string.Format(CultureInfo.InvariantCulture, "distance {0:0.##}, height {1:0.##}", ((CameraSmoothFollow)c).distance, ((CameraSmoothFollow)c).height);
+        if (InGameCarHandler.instance)
+        {
+            Transform car = InGameCarHandler.instance.GetCharSelected().transform;
+            sScreen[car] = string.Format(CultureInfo.InvariantCulture, "position ({0:0.##}, {1:0.##}, {2:0.##})", car.position.x, car.position.y, car.position.z);
+        }
+        // A load ends the last scene's objects: what the new one shows goes on one line, then its labels.
+        bool loaded = shown.Count == 0 || shown.Keys.Any(o => !sScreen.ContainsKey(o));
+        if (loaded)
+            System.Console.WriteLine("  shows: " + string.Join(", ", sScreen.Where(p => p.Value.StartsWith("shown") && !shown.ContainsKey(p.Key))
+                .Select(p => p.Key.name + (p.Value == "shown, locked" ? " (locked)" : ""))));
+        foreach (KeyValuePair<Object, string> p in sScreen.Where(p => loaded ? p.Key is Text && p.Value != "" : !(shown.TryGetValue(p.Key, out string was) && was == p.Value)))
+            System.Console.WriteLine("  " + p.Key.name + ": " + p.Value);
     }
 
     /// <summary>A tap. A button that the scene holds as an object must be shown and interactable.</summary>

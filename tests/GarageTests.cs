@@ -157,4 +157,15 @@ public class GarageTests : GameTest
         Assert.Contains("[phone] done: MoreGames", Play("load F_Upgrade; wait 0.5; click Btn_MG; click Btn_UpBack"));
         Assert.Equal("F_Menu", EngineHost.scene);
     }
+
+    [Fact]
+    public void ThePrintoutShowsANewSceneOnOneLineThenEachChangeOnScreen()
+    {
+        string printed = Play("load F_Upgrade");
+        Assert.Contains(", Vehicle0, Level1, Level2 (locked), ", printed);
+        Assert.DoesNotContain("Vehicle0: shown", printed);
+        printed = Play("wait 0.5; click Btn_SClass");
+        Assert.Contains("  Btn_DClass: shown, unlocked\n  Btn_SClass: shown, locked\n", printed.Replace("\r", ""));
+        Assert.DoesNotContain("Btn_CClass", printed);
+    }
 }
