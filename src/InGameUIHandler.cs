@@ -536,7 +536,7 @@ public class InGameUIHandler : MonoBehaviour
         {
             Application.LoadLevel(Application.loadedLevel);
         }
-        else if (SavePointHandler._instance.LastSavePointTransformTrailer == null)
+        else
         {
             StaticVariables.mGameState = eGameState.GamePlay;
 
@@ -832,17 +832,18 @@ public class InGameUIHandler : MonoBehaviour
             // Counts up by 50 per frame, so the speed depends on frame rate.
             animatingScore += 50;  
                 doubleCoinsTxt.text = "" + animatingScore;
-            // The stop test compares with levelRewards. isShownDone keeps the LC page from being
-            // opened again on later frames.
-            if (animatingScore >= levelRewards && !isShownDone)
+            // The stop test compares with the doubled score. isShownDone keeps the LC page from
+            // being opened again.
+            if (animatingScore >= rewards * 2 && !isShownDone)
             {
                 Debug.Log("Exists in this condition ...." + animatingScore + " _" + levelRewards);
-                doubleCoinsTxt.text = "" + levelRewards;
+                doubleCoinsTxt.text = "" + rewards * 2;
                 StopCoroutine(ScoreDoubleAnim());
                 Invoke("delayHide", 0.1f);
                 StartCoroutine(ShowLCPage(0.3f));
                 isShownDone = true;
                 Invoke("ShowUR_Admob", 0.6f);
+                yield break;
             }
         }
     }

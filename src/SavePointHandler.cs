@@ -4,7 +4,6 @@ public class SavePointHandler : MonoBehaviour {
 	public static SavePointHandler _instance;
 	// The last save point passed in this level, null until one is.
 	public Transform LastSavePointTransform;
-	public Transform LastSavePointTransformTrailer;
 
 	void Awake () {
 		_instance = this;

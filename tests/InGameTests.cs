@@ -146,6 +146,16 @@ public class InGameTests : GameTest
     }
 
     [Fact]
+    public void TheDoubleScorePopupCountsUpToTwiceTheRewards()
+    {
+        StartLevel(1);
+        Play("call ShowLCPage; wait 2");
+        Ui.doubleMyScoreWithVideo();
+        Play("wait 1");
+        Assert.Equal("2440", Ui.doubleCoinsTxt.text);
+    }
+
+    [Fact]
     public void TheLevelCompletePagesOtherButtons()
     {
         StartLevel(1);
