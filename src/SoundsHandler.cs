@@ -39,9 +39,14 @@ public class SoundsHandler : MonoBehaviour {
 
 	void Awake()
 	{
+		// A copy from a scene loaded again goes, so the first handler keeps the music and Instance.
+		if (Instance != null)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		Instance = this;
-		// Kept across scene loads so the music keeps playing; each Awake overwrites Instance with
-		// the newest copy.
+		// Kept across scene loads so the music keeps playing.
 		DontDestroyOnLoad (this);
 		SetSoundOnAwake (); 
 	}
@@ -57,7 +62,8 @@ public class SoundsHandler : MonoBehaviour {
 			StaticVariables.iSoundStatus = 1;
 
 		_EffectsSoundssource.volume = StaticVariables.iSoundStatus;
-		updateVolumeItween (StaticVariables.iSoundStatus);
+		BGVolume = Mathf.Min(StaticVariables.iSoundStatus, mState == eBGSoundSource.GamePlay ? .25f : .35f);
+		updateVolumeItween (BGVolume);
 
 		AudioListener.volume = StaticVariables.iSoundStatus;
 	}
@@ -134,7 +140,7 @@ public class SoundsHandler : MonoBehaviour {
 			break;
 
 		case eEffectSoundSource.LevelFailResume:
-			PlayLevelFail ();
+			PlayLevelFailResume ();
 			break;
 
 		case eEffectSoundSource.LevelComplete:

@@ -19,6 +19,16 @@ public class SoundTests : GameTest
     }
 
     [Fact]
+    public void AHandlerFromASceneLoadedAgainGoesAndTheFirstKeepsControl()
+    {
+        SoundsHandler first = SoundsHandler.Instance;
+        GameObject copy = new GameObject("SoundsHandler");
+        copy.AddComponent<SoundsHandler>();
+        Assert.Same(first, SoundsHandler.Instance);
+        Assert.False(copy);
+    }
+
+    [Fact]
     public void SoundOffSilencesEffectsMusicAndTheListener()
     {
         Play("load F_Upgrade; wait 3.5; call ChangeSoundState");
