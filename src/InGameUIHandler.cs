@@ -160,7 +160,7 @@ public class InGameUIHandler : MonoBehaviour
             Instance = this;
         }
         // A sound status of 0 mutes all audio and 1 plays it at full volume.
-        AudioListener.volume = (float)StaticVariables.iSoundStatus;
+        AudioListener.volume = StaticVariables.iSoundStatus;
         // The int overload of Random.Range excludes its upper bound, so this picks an index from 0
         // to Length - 1. The array needs at least one texture.
         int _tex = Random.Range(0, _textures.Length);

@@ -27,7 +27,7 @@ public class coiningame : MonoBehaviour {
 			collectedcoinnum++;
 			// The total of 3 is fixed here. The count is static, so it is shared by every coin;
 			// InGameUIHandler.Start sets it back to 0 when a level starts.
-			InGameUIHandler.Instance.collecedcoinstext.text = collectedcoinnum + "/".ToString()  + "3";
+			InGameUIHandler.Instance.collecedcoinstext.text = collectedcoinnum + "/"  + "3";
 			
 			print ("coin hit   :  " + collectedcoinnum);
 			
