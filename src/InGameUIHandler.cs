@@ -269,15 +269,15 @@ public class InGameUIHandler : MonoBehaviour
                 }
                 else if (_btnName == "VideoUnlock")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CharacterUnlockVideoAds, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CharacterUnlockVideoAds, OnInAppReturn);
                 }
                 else if (_btnName == "ShareUnlock")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.FBShare, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.FBShare, OnInAppReturn);
                 }
                 else if (_btnName == "UnlockVehicles")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllUpgrades, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllUpgrades, OnInAppReturn);
                 }
                 else if(_btnName == "Menu")
                 {
@@ -324,33 +324,33 @@ public class InGameUIHandler : MonoBehaviour
                 }
                 else if (_btnName == "FreeCashVideo")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.ShopVideoAds, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.ShopVideoAds, OnInAppReturn);
                 }
                 break;
             case eGameState.Shop:
                 if (_btnName == "Buy1")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack1, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack1, OnInAppReturn);
                 }
                 else if (_btnName == "Buy2")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack2, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack2, OnInAppReturn);
                 }
                 else if (_btnName == "Buy3")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack3, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack3, OnInAppReturn);
                 }
                 else if (_btnName == "Buy4")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack4, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack4, OnInAppReturn);
                 }
                 else if (_btnName == "Buy5")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack5, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.CoinPack5, OnInAppReturn);
                 }
                 else if (_btnName == "FreeVideo")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.ShopVideoAds, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.ShopVideoAds, OnInAppReturn);
                 }
                 else if (_btnName == "Free500")
                 {
@@ -451,11 +451,11 @@ public class InGameUIHandler : MonoBehaviour
                     // The store purchase and the external unlock call are both started. Coins and
                     // unlocks are applied only in OnInAppReturn.
                     AdSetupController.instance.BuyItem(1,true);
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllUpgrades, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllUpgrades, OnInAppReturn);
                 }
                 else if (_btnName == "2X")
                 {
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.RewardVideoAds, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.RewardVideoAds, OnInAppReturn);
                 }
                 break;
             case eGameState.LevelFailed:
@@ -481,7 +481,7 @@ public class InGameUIHandler : MonoBehaviour
                 else if (_btnName == "UnlockLevels")
                 {
                     AdSetupController.instance.BuyItem(0, true);
-                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllLevels, new ExternalInterfaceHandler.ExternalInterfaceCallBack(OnInAppReturn));
+                    ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.UnlockAllLevels, OnInAppReturn);
                 }
                 else if (_btnName == "FreeGift")
                 {
