@@ -648,7 +648,6 @@ public class InGameUIHandler : MonoBehaviour
     }
     void SetUnlockButtonVisibility()
     {
-        bool isNeedClickOnTxt = false;
         bool areVehiclesUnlocked = false;
 
         // Only an exact match with the reference string counts. Any other string keeps the unlock
